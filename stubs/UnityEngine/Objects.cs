@@ -56,7 +56,12 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() where T : Component
 		{
-			return components.OfType<T>().FirstOrDefault();
+			return GetComponents<T>().FirstOrDefault();
+		}
+
+		public T[] GetComponents<T>() where T : Component
+		{
+			return components.OfType<T>().ToArray();
 		}
 
 		public void SendMessage(string methodName, object value = null)
