@@ -179,13 +179,12 @@ public class GameControl : MonoBehaviour {
 			cnt++;
 		}
 		
-		// NextItem runs before the points are added, so the win total worked out there leaves out
-		// these last 10 points.
+		// The points are added before NextItem, so the win total worked out there counts them.
 		if(chk)
 		{
+			points_ += 10;
 			NextItem();
 			obj.active = false;
-			points_ += 10;
 			ShowPointsEffect();
 		}
 		else if((!(obj.name.Equals("Cocoon")) && !(gameOver_)))
@@ -247,8 +246,8 @@ public class GameControl : MonoBehaviour {
 		else if(!(EndGame_))
 		{
 			var minutes = Mathf.Floor(time_/60);
-			// Seconds are rounded while minutes are floored, so 59.6 s shows as "00:60".
-			var seconds = Mathf.RoundToInt(time_%60);
+			// Seconds are floored like the minutes, so 59.6 s shows as "00:59".
+			var seconds = Mathf.FloorToInt(time_%60);
 			var minutes_ = ((int)minutes).ToString();
 			var seconds_ = ((int)seconds).ToString();
 			if(!(minutes >= 10))
