@@ -85,7 +85,7 @@ public class GameControl : MonoBehaviour {
 		// 0 ends the game once, guarded by gameOver_.
 		if(!(time_ <= 0) && !(gameOver_) && !(EndGame_))
 		{
-			time_ -= Time.deltaTime;
+			time_ = Mathf.Max(0, time_ - Time.deltaTime);
 		}
 		else if(!(gameOver_) && (time_ <= 0))
 		{

@@ -155,6 +155,7 @@ namespace UnityEngine {
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
