@@ -34,7 +34,7 @@ namespace com.example.googleplayplugin {
 
 		public void playintads(string unitId) { loaded = true; Console.WriteLine("ad: admob interstitial loaded " + unitId); }
 		public bool isInterstitialLoaded() { return loaded; }
-		public void displayInterstitial() { loaded = false; Console.WriteLine("ad: admob interstitial shown"); }
+		public void displayInterstitial() { Console.WriteLine("ad: admob interstitial shown"); }
 	}
 }
 
