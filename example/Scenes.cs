@@ -33,7 +33,7 @@ public static class Scenes {
 	{
 		var rat = new GameObject("Rat");
 		var player = rat.AddComponent<Rat_Player>();
-		player.anim = Animator(rat, "Dead", "dead");
+		player.anim = Controller(rat, "Dead", "dead");
 		Sound(rat, "run");
 		player.sound_ = new[] { Clip("run"), Clip("dead") };
 		player.enemy = new GameObject("Enemy") { active = false };
@@ -81,7 +81,7 @@ public static class Scenes {
 		var mainRat = new GameObject("MainRat");
 		mainRat.transform.position = new Vector3(-4, 0, 6);
 		var carrier = mainRat.AddComponent<MainRat>();
-		carrier.anim = Animator(mainRat, "begin", "idle02");
+		carrier.anim = Controller(mainRat, "begin", "idle02");
 		carrier.s_point = new GameObject("SpawnPoint").transform;
 		carrier.s_point.position = new Vector3(-4, 0.3f, 6.3f);
 		carrier.s_point.parent = mainRat.transform;
@@ -109,7 +109,7 @@ public static class Scenes {
 	}
 
 	// The animator controller's one transition: setting the bool true enters the state.
-	static Animator Animator(GameObject o, string boolName, string state)
+	static Animator Controller(GameObject o, string boolName, string state)
 	{
 		var animator = o.AddComponent<Animator>();
 		animator.Play("idle");

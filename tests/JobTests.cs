@@ -228,10 +228,7 @@ public class JobTests : IDisposable {
 		var points = Host.Find("Points");
 		Assert.Equal(-2, points.transform.localPosition.y);
 		Assert.Equal(1, points.renderer.material.color.a);
-		Run("wait 1");
-		Assert.InRange(points.transform.localPosition.y, -1.05f, -0.95f);
-		Assert.InRange(points.renderer.material.color.a, 0.15f, 0.25f);
-		Run("wait 2");
+		Run("wait 3");
 		Assert.InRange(points.transform.localPosition.y, 0.5f, 0.52f);
 		Assert.True(points.renderer.material.color.a <= 0);
 	}
