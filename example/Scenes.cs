@@ -34,8 +34,7 @@ public static class Scenes {
 		var rat = new GameObject("Rat");
 		var player = rat.AddComponent<Rat_Player>();
 		player.anim = Controller(rat, "Dead", "dead");
-		Sound(rat, "run");
-		player.sound_ = new[] { Clip("run"), Clip("dead") };
+		player.sound_ = new[] { Sound(rat, "run"), Clip("dead") };
 		player.enemy = new GameObject("Enemy") { active = false };
 		var enemy = player.enemy.AddComponent<EnemyAI>();
 		enemy.anim = player.enemy.AddComponent<Animator>();
