@@ -80,7 +80,10 @@ public class GameControl : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () {
 		if(Input.GetKeyDown(KeyCode.Escape))
+		{
+			Time.timeScale = 1;
 			Application.LoadLevel(0);
+		}
 		// The timer runs only while it is above 0 and the game is neither over nor held. Reaching
 		// 0 ends the game once, guarded by gameOver_.
 		if(!(time_ <= 0) && !(gameOver_) && !(EndGame_))

@@ -194,6 +194,9 @@ public class JobTests : IDisposable {
 		Assert.Contains("load level 1 Level1", Run("tap 1200 740", "wait 0.04", "tap 640 490", "wait 0.04"));
 		Assert.Contains("load level 0 Menu", Run("wait 5.1", "tap 1200 740", "wait 0.04", "tap 500 490", "wait 0.04"));
 		Assert.Equal(1, Time.timeScale);
+		Application.Load(1);
+		Assert.Contains("load level 0 Menu", Run("wait 5.1", "tap 1200 740", "wait 0.04", "key Escape", "wait 0.04"));
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
