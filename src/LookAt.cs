@@ -10,9 +10,7 @@ public class LookAt : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		// LookAt turns +Z toward the camera. Negating every Euler angle then changes the facing,
-		// so it no longer points straight at the camera.
+		// LookAt turns +Z toward the camera, so the object faces it.
 		transform.LookAt(cam.transform);
-		transform.eulerAngles = gameObject.transform.eulerAngles * -1;
 	}
 }

@@ -285,15 +285,13 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void LookAtTurnsByTheCameraWithItsAnglesNegated()
+	public void LookAtTurnsItsObjectToFaceTheCamera()
 	{
 		Application.Load(1);
 		Run("move Points 2 0 3", "wait 0.04");
 		var points = Host.Find("Points").transform;
 		var to = Host.Find("Main Camera").transform.position - points.position;
-		var pitch = (float)(Math.Asin(to.y / to.magnitude) * 180 / Math.PI);
-		var yaw = (float)(-Math.Atan2(to.x, to.z) * 180 / Math.PI);
-		Assert.Equal(new[] { pitch, yaw, 0 }, new[] { points.eulerAngles.x, points.eulerAngles.y, points.eulerAngles.z }, new FloatNear());
+		Assert.True((points.forward - to * (1 / to.magnitude)).magnitude < 0.001f);
 	}
 
 	[Fact]
