@@ -21,7 +21,7 @@ public static class Scenes {
 		admob.AddComponent<AdmobInterstitial>();
 		new GameObject("ChartBoost").AddComponent<ChartBoost>();
 		new GameObject("HeyZap").AddComponent<HeyZap>();
-		new GameObject("b").AddComponent<b>();
+		new GameObject("EscapeKey").AddComponent<EscapeKey>();
 		var o = new GameObject("MainUI");
 		var ui = Placeholders(o.AddComponent<MainUI>());
 		ui.sound_clip = Sound(o, "click");

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class b : MonoBehaviour {
+public class EscapeKey : MonoBehaviour {
 
 	// Use this for initialization
 	public void Start () {
