@@ -252,15 +252,15 @@ public class GameControl : MonoBehaviour {
 			// Seconds are floored like the minutes, so 59.6 s shows as "00:59".
 			var seconds = Mathf.FloorToInt(time_%60);
 			var minutes_ = ((int)minutes).ToString();
-			var seconds_ = ((int)seconds).ToString();
+			var seconds_ = seconds.ToString();
 			if(!(minutes >= 10))
 				minutes_ = "0"+(minutes);
 			if(!(seconds >= 10))
-				seconds_ = "0"+Mathf.RoundToInt(seconds);
-			GUI.Label(new Rect((float)(Swidth-260), (float)20, (float)260, (float)50), minutes_+":"+seconds_, Time_Style);
-			GUI.Label(new Rect((float)(0), (float)90, (float)260, (float)50), string.Empty+points_, point_style);
-			GUI.Label(new Rect((float)(0), (float)20, (float)343, (float)50), string.Empty+item_num, drop_title);
-			if(GUI.Button(new Rect((float)(Swidth-121-10), (float)(Sheight-120), (float)121, (float)120), string.Empty, pause_btn))
+				seconds_ = "0"+seconds;
+			GUI.Label(new Rect(Swidth-260, 20, 260, 50), minutes_+":"+seconds_, Time_Style);
+			GUI.Label(new Rect(0, 90, 260, 50), string.Empty+points_, point_style);
+			GUI.Label(new Rect(0, 20, 343, 50), string.Empty+item_num, drop_title);
+			if(GUI.Button(new Rect(Swidth-121-10, Sheight-120, 121, 120), string.Empty, pause_btn))
 			{
 				// Setting the time scale to 0 freezes gameplay and WaitForSeconds coroutines.
 				// Every way out of the pause sets it back to 1.
@@ -283,19 +283,19 @@ public class GameControl : MonoBehaviour {
 	
 	public virtual void levelSuccessUI()
 	{
-		GUI.DrawTexture(new Rect((float)((Swidth/2)-(success_bg.width/2)), (float)((Sheight/2)-(success_bg.height/2)), (float)success_bg.width, (float)success_bg.height), success_bg);
+		GUI.DrawTexture(new Rect((Swidth/2)-(success_bg.width/2), (Sheight/2)-(success_bg.height/2), success_bg.width, success_bg.height), success_bg);
 		if(!(title1_) && !(title2_))
 		{
 			text_success.fontSize = 74;
 			// Recalculated every frame, so it always shows points_ as it is now, including points
 			// scored after the win.
 			total_ = points_ + bonus_;
-			GUI.Label(new Rect((float)((Swidth/2)-(200)), (float)((Sheight/2)-(90)), (float)400, (float)50), "Points: " + (points_), text_success);
-			GUI.Label(new Rect((float)((Swidth/2)-(200)), (float)(Sheight/2), (float)400, (float)50), "Time Bonus: " + (bonus_), text_success);
-			GUI.Label(new Rect((float)((Swidth/2)-(200)), (float)((Sheight/2)+(30)), (float)400, (float)50), "................................................", text_success);
-			GUI.Label(new Rect((float)((Swidth/2)-(200)), (float)((Sheight/2)+(90)), (float)400, (float)50), "Total Points: " + (total_), text_success);
-			GUI.Label(new Rect((float)((Swidth/2)-(200)), (float)((Sheight/2)+(110)), (float)400, (float)50), "................................................", text_success);
-			GUI.Label(new Rect((float)((Swidth/2)-(200)), (float)((Sheight/2)+(180)), (float)400, (float)50), "Highest Points: " + PlayerPrefs.GetInt("p_level"+Application.loadedLevel, 0), text_success);
+			GUI.Label(new Rect((Swidth/2)-(200), (Sheight/2)-(90), 400, 50), "Points: " + (points_), text_success);
+			GUI.Label(new Rect((Swidth/2)-(200), Sheight/2, 400, 50), "Time Bonus: " + (bonus_), text_success);
+			GUI.Label(new Rect((Swidth/2)-(200), (Sheight/2)+(30), 400, 50), "................................................", text_success);
+			GUI.Label(new Rect((Swidth/2)-(200), (Sheight/2)+(90), 400, 50), "Total Points: " + (total_), text_success);
+			GUI.Label(new Rect((Swidth/2)-(200), (Sheight/2)+(110), 400, 50), "................................................", text_success);
+			GUI.Label(new Rect((Swidth/2)-(200), (Sheight/2)+(180), 400, 50), "Highest Points: " + PlayerPrefs.GetInt("p_level"+Application.loadedLevel, 0), text_success);
 		}
 		else
 		{
@@ -303,21 +303,21 @@ public class GameControl : MonoBehaviour {
 			{
 				// These rects are fixed at 1280x800 rather than Swidth/Sheight, so they fill the
 				// screen only while those keep their defaults.
-				GUI.DrawTexture(new Rect((float)0, (float)0, (float)1280, (float)800), black_bg);
-				GUI.DrawTexture(new Rect((float)((Swidth/2)-(texture1_.width/2)), (float)((Sheight/2)-(texture1_.height/2)), (float)texture1_.width, (float)texture1_.height), texture1_);
+				GUI.DrawTexture(new Rect(0, 0, 1280, 800), black_bg);
+				GUI.DrawTexture(new Rect((Swidth/2)-(texture1_.width/2), (Sheight/2)-(texture1_.height/2), texture1_.width, texture1_.height), texture1_);
 			}
 			else if(title2_)
 			{
-				GUI.DrawTexture(new Rect((float)0, (float)0, (float)1280, (float)800), black_bg);
-				GUI.DrawTexture(new Rect((float)((Swidth/2)-(texture2_.width/2)), (float)((Sheight/2)-(texture2_.height/2)), (float)texture2_.width, (float)texture2_.height), texture2_);
+				GUI.DrawTexture(new Rect(0, 0, 1280, 800), black_bg);
+				GUI.DrawTexture(new Rect((Swidth/2)-(texture2_.width/2), (Sheight/2)-(texture2_.height/2), texture2_.width, texture2_.height), texture2_);
 			}
 		}
 	}
 	
 	public virtual void levelFailUI()
 	{
-		GUI.DrawTexture(new Rect((float)((Swidth/2)-(fail_bg.width/2)), (float)((Sheight/2)-(fail_bg.height/2)), (float)fail_bg.width, (float)fail_bg.height), fail_bg);
-		if(GUI.Button(new Rect((float)((Swidth/2)-(117+20)), (float)((Sheight/2)+(49)), (float)117, (float)89), string.Empty, menu_btn))
+		GUI.DrawTexture(new Rect((Swidth/2)-(fail_bg.width/2), (Sheight/2)-(fail_bg.height/2), fail_bg.width, fail_bg.height), fail_bg);
+		if(GUI.Button(new Rect((Swidth/2)-(117+20), (Sheight/2)+(49), 117, 89), string.Empty, menu_btn))
 		{
 			if(PlayerPrefs.GetInt("Sound") == 0)
 			{
@@ -326,7 +326,7 @@ public class GameControl : MonoBehaviour {
 			}
 			Application.LoadLevel(0);
 		}
-		if(GUI.Button(new Rect((float)((Swidth/2)+(20)), (float)((Sheight/2)+(49)), (float)117, (float)89), string.Empty, retry_btn))
+		if(GUI.Button(new Rect((Swidth/2)+(20), (Sheight/2)+(49), 117, 89), string.Empty, retry_btn))
 		{
 			if(PlayerPrefs.GetInt("Sound") == 0)
 			{
@@ -340,8 +340,8 @@ public class GameControl : MonoBehaviour {
 
 	public virtual void pauseUI()
 	{
-		GUI.DrawTexture(new Rect((float)((Swidth/2)-(pause_bg.width/2)), (float)((Sheight/2)-(pause_bg.height/2)), (float)pause_bg.width, (float)pause_bg.height), pause_bg);
-		if(GUI.Button(new Rect((float)((Swidth/2)-(117+58+20)), (float)((Sheight/2)+(49)), (float)117, (float)89), string.Empty, menu_btn))
+		GUI.DrawTexture(new Rect((Swidth/2)-(pause_bg.width/2), (Sheight/2)-(pause_bg.height/2), pause_bg.width, pause_bg.height), pause_bg);
+		if(GUI.Button(new Rect((Swidth/2)-(117+58+20), (Sheight/2)+(49), 117, 89), string.Empty, menu_btn))
 		{
 			if(PlayerPrefs.GetInt("Sound") == 0)
 			{
@@ -351,7 +351,7 @@ public class GameControl : MonoBehaviour {
 			Time.timeScale = 1;
 			Application.LoadLevel(0);
 		}
-		if(GUI.Button(new Rect((float)((Swidth/2)-(58)), (float)((Sheight/2)+(49)), (float)117, (float)89), string.Empty, retry_btn))
+		if(GUI.Button(new Rect((Swidth/2)-(58), (Sheight/2)+(49), 117, 89), string.Empty, retry_btn))
 		{
 			if(PlayerPrefs.GetInt("Sound") == 0)
 			{
@@ -361,7 +361,7 @@ public class GameControl : MonoBehaviour {
 			Time.timeScale = 1;
 			Application.LoadLevel(Application.loadedLevelName);
 		}
-		if(GUI.Button(new Rect((float)((Swidth/2)+(58+20)), (float)((Sheight/2)+(49)), (float)117, (float)89), string.Empty, resume_btn))
+		if(GUI.Button(new Rect((Swidth/2)+(58+20), (Sheight/2)+(49), 117, 89), string.Empty, resume_btn))
 		{
 			if(PlayerPrefs.GetInt("Sound") == 0)
 			{
@@ -377,7 +377,7 @@ public class GameControl : MonoBehaviour {
     {
 		// The scale factors come from screen size divided by design size. For example, 1920x1200
 		// gives 1.5 on both axes, and other aspect ratios stretch unevenly.
-		Vector2 var_ = new Vector2((float)(Screen.width/(float)(screenWidth)), (float)(Screen.height/(float)(screenHeight)));
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(var_.x, var_.y, 1.0f));
+		Vector2 resizer = new Vector2(Screen.width/(float)screenWidth, Screen.height/(float)screenHeight);
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(resizer.x, resizer.y, 1.0f));
     }
 }
