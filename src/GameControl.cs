@@ -301,14 +301,12 @@ public class GameControl : MonoBehaviour {
 		{
 			if(title1_)
 			{
-				// These rects are fixed at 1280x800 rather than Swidth/Sheight, so they fill the
-				// screen only while those keep their defaults.
-				GUI.DrawTexture(new Rect(0, 0, 1280, 800), black_bg);
+				GUI.DrawTexture(new Rect(0, 0, Swidth, Sheight), black_bg);
 				GUI.DrawTexture(new Rect((Swidth/2)-(texture1_.width/2), (Sheight/2)-(texture1_.height/2), texture1_.width, texture1_.height), texture1_);
 			}
 			else if(title2_)
 			{
-				GUI.DrawTexture(new Rect(0, 0, 1280, 800), black_bg);
+				GUI.DrawTexture(new Rect(0, 0, Swidth, Sheight), black_bg);
 				GUI.DrawTexture(new Rect((Swidth/2)-(texture2_.width/2), (Sheight/2)-(texture2_.height/2), texture2_.width, texture2_.height), texture2_);
 			}
 		}
