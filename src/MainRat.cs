@@ -29,11 +29,9 @@ public class MainRat : MonoBehaviour {
 	{
 		if(obj.gameObject.name.Equals("wallPick"))
 		{
-			float gameObject_transform_eulerAngles_y = 0;
-			Vector3 _gameObject_transform_eulerAngles;
-			_gameObject_transform_eulerAngles = gameObject.transform.eulerAngles;
-			_gameObject_transform_eulerAngles.y = gameObject_transform_eulerAngles_y;
-			gameObject.transform.eulerAngles = _gameObject_transform_eulerAngles;
+			Vector3 eulerAngles_ = gameObject.transform.eulerAngles;
+			eulerAngles_.y = 0;
+			gameObject.transform.eulerAngles = eulerAngles_;
 			// Random.Range with int arguments excludes the upper bound, so only items[0] to
 			// items[6] are ever picked. The array needs at least 7 entries.
 			item_ = (GameObject)Instantiate(items[Random.Range(0, 7)], s_point.position, Quaternion.identity);
@@ -44,11 +42,9 @@ public class MainRat : MonoBehaviour {
 		}
 		else if(obj.gameObject.name.Equals("walldrop"))
 		{
-			float gameObject_transform_eulerAngles_y = 180;
-			Vector3 _gameObject_transform_eulerAngles;
-			_gameObject_transform_eulerAngles = gameObject.transform.eulerAngles;
-			_gameObject_transform_eulerAngles.y = gameObject_transform_eulerAngles_y;
-			gameObject.transform.eulerAngles = _gameObject_transform_eulerAngles;
+			Vector3 eulerAngles_ = gameObject.transform.eulerAngles;
+			eulerAngles_.y = 180;
+			gameObject.transform.eulerAngles = eulerAngles_;
 			// "begin" is set on every second walldrop visit: it_ counts 0, 1 and then resets.
 			if(it_ >= 1)
 			{
