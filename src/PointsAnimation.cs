@@ -11,10 +11,8 @@ public class PointsAnimation : MonoBehaviour {
 		current_pos.y = -2;
 		gameObject.transform.localPosition = current_pos;
 		
-		int alpha_ = 1;
-		
 		Color color_ = gameObject.renderer.material.color;
-		color_.a = alpha_;
+		color_.a = 1;
 		gameObject.renderer.material.color = color_;
 		if( PlayerPrefs.GetInt("Sound" ,0) == 0 )
 		audio.Play();
@@ -33,10 +31,10 @@ public class PointsAnimation : MonoBehaviour {
 		// Alpha drops by 0.8 per second, so a fully opaque popup fades out in 1.25 seconds.
 		if(gameObject.renderer.material.color.a > 0 )
 		{
-			float next_pos = gameObject.renderer.material.color.a  - (Time.deltaTime * 0.8f);	
+			float next_alpha = gameObject.renderer.material.color.a  - (Time.deltaTime * 0.8f);	
 			
 			Color color_ = gameObject.renderer.material.color;
-			color_.a = next_pos;
+			color_.a = next_alpha;
 			gameObject.renderer.material.color = color_;
 		}
 
