@@ -172,9 +172,9 @@ public class GameControl : MonoBehaviour {
 		var cnt = 0;
 		// Every entry in items is checked by name, so any listed item counts as correct, not only
 		// the one at item_num.
-		foreach(GameObject check__ in items)
+		foreach(GameObject item in items)
 		{
-			if((check__.name.Equals(obj.name)))
+			if((item.name.Equals(obj.name)))
 			{
 				item_drop_chk[cnt] = 1;
 				chk = true;
