@@ -26,9 +26,9 @@ public class EnemyAI : MonoBehaviour {
 	
 	public virtual void AI()
 	{
-		float i_distance = Vector3.Distance(transform.position, target.transform.position);
+		float distance_ = Vector3.Distance(transform.position, target.transform.position);
 		// Attack turns on once the target is within t_dis and is never turned off here.
-		if(t_dis >= i_distance)
+		if(t_dis >= distance_)
 		{
 			anim.SetBool("Attack", true);
 		}
