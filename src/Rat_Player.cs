@@ -65,8 +65,8 @@ public class Rat_Player : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Probably called by name through a message or an animation event. It sets the flag that moves
-	/// the Animator into the dead state.
+	/// GameControl sends this by name when the level is lost. It sets the flag that moves the
+	/// Animator into the dead state.
 	/// </summary>
 	void StateDead()
 	{
